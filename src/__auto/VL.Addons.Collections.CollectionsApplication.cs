@@ -4,6 +4,7 @@ using VL.Core;
 using VL.Core.Reactive;
 using VL.Core.Diagnostics;
 using VL.Core.CompilerServices;
+using VL.AppServices.CompilerServices;
 using VL.Lib.Animation;
 using VL.Lib.Basics.Resources;
 using VL.Lib.IO.Notifications;
