@@ -269,7 +269,7 @@ namespace _VL_Addons_Collections_.Collections.Spread
 				    Output_Group_41 = SliceAll_0x28String_0x5b_0x5d_0x2c_0x20Generic_0x5b_0x5d_0x2c_0x20Int32_0x29_179_Output_Slices.Commit();
 				    }
 				    var ToSpread_0x28_0x29_196_Domain = VL.Core.CompilerServices.CollectionExtensions.AsSpan<string>(GenerateSpread_Output).GetEnumerator();
-				    var ToSpread_0x28_0x29_196_Domain_1 = VL.Core.CompilerServices.CollectionExtensions.AsSpan<VL.Lib.Collections.SpreadBuilder<T>>(Output_Group_41).GetEnumerator();
+				    var ToSpread_0x28_0x29_196_Domain_1 = VL.Core.CompilerServices.CollectionExtensions.AsSpan<VL.Lib.Collections.SpreadBuilder<T>>(Group_Output_Group_41).GetEnumerator();
 				    // Pairs names and builders by position and stops at the shorter of the two;
 				    // both come from the same loop, so they have equal length.
 				    while (ToSpread_0x28_0x29_196_Domain.MoveNext() && ToSpread_0x28_0x29_196_Domain_1.MoveNext())
