@@ -127,16 +127,15 @@ namespace VL.AppServices.CompilerServices.Intrinsics
         {
             readonly Spread<object> previous;
             readonly List<object> pass = new();
-            int position;
 
             internal Iterator(Spread<object> previous) => this.previous = previous;
 
             /// <summary>Hands out the stored state at the next position, if there is one.</summary>
             public bool MoveNext<T>(out T state)
             {
-                if (position < previous.Count)
+                if (pass.Count < previous.Count)
                 {
-                    state = (T)previous[position++];
+                    state = (T)previous[pass.Count];
                     pass.Add(state);
                     return true;
                 }
@@ -144,18 +143,14 @@ namespace VL.AppServices.CompilerServices.Intrinsics
                 return false;
             }
 
-            public void Add(object state)
-            {
-                position++;
-                pass.Add(state);
-            }
+            public void Add(object state) => pass.Add(state);
 
-            public void Update(object state) => pass[position - 1] = state;
+            public void Update(object state) => pass[^1] = state;
 
             /// <summary>The states of this pass; those of the last pass that it did not reach are disposed.</summary>
             public ImmutableLifetimeManager Commit()
             {
-                for (int i = position; i < previous.Count; i++)
+                for (int i = pass.Count; i < previous.Count; i++)
                     CompilationHelper.ShieldedDisposeForManagedFields(previous[i]);
                 return new ImmutableLifetimeManager(new Spread<object>(pass.ToArray()));
             }

@@ -33,7 +33,6 @@ namespace VL.Core
 
     public enum SymbolSmell
     {
-        Default,
         Pinned,
         Constructor,
     }
