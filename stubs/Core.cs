@@ -220,12 +220,15 @@ namespace VL.Core.Utils
         /// <summary>Collects items; Commit hands back the previous spread when it holds the same items.</summary>
         public sealed class Builder<T>(Spread<T> previous, int capacity)
         {
-            readonly List<T> items = new(capacity);
+            readonly SpreadBuilder<T> items = new(capacity);
 
             public void Add(T item) => items.Add(item);
 
             public Spread<T> Commit()
-                => previous != null && System.Linq.Enumerable.SequenceEqual(previous, items) ? previous : new Spread<T>(items.ToArray());
+            {
+                var spread = items.ToSpread();
+                return previous != null && System.Linq.Enumerable.SequenceEqual(previous, spread) ? previous : spread;
+            }
         }
     }
 }
