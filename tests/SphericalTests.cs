@@ -64,6 +64,7 @@ namespace Collections.Tests
 
             Heights(new[] { 2f, 1f, 0f, -1f, -2f }, points);
             AllAtDistance(points, center, 2f);
+            Near(new Vector3(1, 2, 0), Assert.Single(FibonacciPatch(1, 2f, center)));
         }
 
         [Fact]
@@ -81,6 +82,7 @@ namespace Collections.Tests
         {
             var upperHalf = FibonacciInCode(0f, 0.5f, 0f, 1f);
             Heights(new[] { 1f, 0.75f, 0.5f, 0.25f, 0f }, upperHalf);
+            Heights(new[] { 1f }, FibonacciInCode(0f, 0.5f, 0f, 1f, count: 1));
 
             var backHalf = FibonacciInCode(0f, 1f, 0.25f, 0.5f, count: 16);
             Assert.All(backHalf, point => Assert.True(point.X <= Tolerance, $"{point} is not on the side x <= 0"));

@@ -101,7 +101,8 @@ namespace _VL_Addons_Collections_.Collections.Spread.Spherical
                 // would stay at the front of the new spread.
                 _VL_Collections_.Collections.Builder.SpreadBuilder._Operations_.Clear<global::Stride.Core.Mathematics.Vector3>(spreadBuilder, out var clearedBuilder);
                 _CoreLibBasics_.Primitive.Integer32._Operations_.Dec(Count_In, out var lastIndex);
-                float lastIndexFloat = lastIndex;
+                // With Count 1 the divisor is 1, not 0, so the single point sits on the top pole.
+                float lastIndexFloat = Math.Max(lastIndex, 1);
                 
                 var phiCache = state.__cache_FJf7oDxF8BSMV06RN137dn;
                 if (phiCache is null)

@@ -158,8 +158,8 @@ namespace VL.Addons.Collections.Spread.Spherical
             var a2 = Angle_Range_In * TwoPi;
             var a1 = Angle_Start_In * TwoPi;
             // Stored as float so that index / lastIndex is a float division and not an integer
-            // one.
-            float lastIndex = Count_In - 1;
+            // one. With Count 1 it is 1, not 0, so the single point sits at Min instead of 0/0.
+            float lastIndex = Math.Max(Count_In - 1, 1);
 
             var loop = state.Loop ?? new ImmutableLifetimeManager((Spread<object>)null);
             var iterator = loop.GetIterator(context);
