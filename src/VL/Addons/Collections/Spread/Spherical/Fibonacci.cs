@@ -124,7 +124,7 @@ namespace VL.Addons.Collections.Spread.Spherical
 
             // Per-call working state lives inside the outer cache, so immutable contexts get it
             // back through Restore.
-            var state = CompilationHelper.Restore<CacheState>((object)cache.State, context) ?? new CacheState();
+            var state = CompilationHelper.Restore<CacheState>(cache.State, context) ?? new CacheState();
 
             // The builder is reused on every call and shared with copies made by the copy
             // constructor. It must be emptied before adding points, and ToSpread takes the result
@@ -143,7 +143,7 @@ namespace VL.Addons.Collections.Spread.Spherical
                 // ≈ 2.3999. The spacing is the same, but the spiral winds the other way.
                 var golden = (float)Math.PI * ((float)Math.Sqrt(Five) - One);
                 phiOutputs = ValueTuple.Create(golden);
-                phiCache = phiCache.Update(phiInputs, isImmutable, false, (object)null, phiOutputs);
+                phiCache = phiCache.Update(phiInputs, isImmutable, false, null, phiOutputs);
             }
             else
             {
@@ -161,7 +161,7 @@ namespace VL.Addons.Collections.Spread.Spherical
             // one. With Count 1 it is 1, not 0, so the single point sits at Min instead of 0/0.
             float lastIndex = Math.Max(Count_In - 1, 1);
 
-            var loop = state.Loop ?? new ImmutableLifetimeManager((Spread<object>)null);
+            var loop = state.Loop ?? new ImmutableLifetimeManager(null);
             var iterator = loop.GetIterator(context);
             try
             {
@@ -171,7 +171,7 @@ namespace VL.Addons.Collections.Spread.Spherical
                     // Reuses the working values kept for this index from the previous call, or
                     // creates them when the index is new.
                     if (!iterator.MoveNext<IterationState>(out var iterationState))
-                        iterator.Add((object)(iterationState = new IterationState()));
+                        iterator.Add(iterationState = new IterationState());
 
                     // golden angle increment
                     var theta = index * phi;
@@ -203,7 +203,7 @@ namespace VL.Addons.Collections.Spread.Spherical
                     builder.Add(new Vector3(x, y, z) * Radius_In + Center_In);
 
                     iterationState = iterationState.With(isImmutable, theta, y, radiusAtY);
-                    iterator.Update((object)iterationState);
+                    iterator.Update(iterationState);
                 }
             }
             finally
@@ -216,7 +216,7 @@ namespace VL.Addons.Collections.Spread.Spherical
             // The golden angle and the sector bounds are stored for inspection only. The loop
             // reads the local values.
             state = state.With(isImmutable, phiCache, phi, a2, a1, loop);
-            cache = cache.Update(inputs, isImmutable, false, (object)state, outputs);
+            cache = cache.Update(inputs, isImmutable, false, state, outputs);
 
             Output_Out = outputs.Item1;
 
@@ -256,7 +256,7 @@ namespace VL.Addons.Collections.Spread.Spherical
         public void Dispose()
         {
             // Only Cache is disposed. The builder holds plain vectors.
-            CompilationHelper.ShieldedDisposeForManagedFields((object)Cache);
+            CompilationHelper.ShieldedDisposeForManagedFields(Cache);
         }
 
         void IDisposable.Dispose()
@@ -279,7 +279,7 @@ namespace VL.Addons.Collections.Spread.Spherical
         /// <summary>
         /// A shallow copy: Builder and Cache are shared with the source until they are replaced.
         /// </summary>
-        public Fibonacci(Fibonacci other) : base((PatchedObject)other)
+        public Fibonacci(Fibonacci other) : base(other)
         {
             Builder = other.Builder;
             Cache = other.Cache;
@@ -368,8 +368,8 @@ namespace VL.Addons.Collections.Spread.Spherical
             void IDisposable.Dispose()
             {
                 // Disposes the per-index states first, then the golden-angle cache.
-                CompilationHelper.ShieldedDisposeForManagedFields((object)Loop);
-                CompilationHelper.ShieldedDisposeForManagedFields((object)PhiCache);
+                CompilationHelper.ShieldedDisposeForManagedFields(Loop);
+                CompilationHelper.ShieldedDisposeForManagedFields(PhiCache);
             }
         }
 
