@@ -175,7 +175,7 @@ namespace _VL_Addons_Collections_.Collections.Spread
 
                 // Update returns the cache to keep; it replaces the local one so the new inputs,
                 // state and outputs are remembered for the next call.
-                @l_Cache_NZIoWYuMAVuOBRbgvjFENh = @l_Cache_NZIoWYuMAVuOBRbgvjFENh.Update(@l_Input_In, context.IsImmutable, @l_outputCannotBeReused_Z1DWODdrwYIPZG9Squ8hox, (object)@l_s, @l_outputs_Z1DWODdrwYIPZG9Squ8hox);
+                @l_Cache_NZIoWYuMAVuOBRbgvjFENh = @l_Cache_NZIoWYuMAVuOBRbgvjFENh.Update(@l_Input_In, context.IsImmutable, @l_outputCannotBeReused_Z1DWODdrwYIPZG9Squ8hox, @l_s, @l_outputs_Z1DWODdrwYIPZG9Squ8hox);
             }
             else
             {

@@ -35,7 +35,7 @@ namespace _VL_Addons_Collections_.Collections.Spread
         {
             // The thread-static field marks a default construction already under way on this
             // thread. Re-entering would recurse without end, so it is reported instead.
-            if (((object)(__instanceBeingConstructed__)) != null)
+            if (__instanceBeingConstructed__ != null)
             {
                 return VL.AppServices.CompilationHelper.ReportRecursive(__instanceBeingConstructed__);
             }
@@ -177,7 +177,7 @@ namespace _VL_Addons_Collections_.Collections.Spread
                 // Only the cache is disposed here, inside a finally so that it runs even if the
                 // try block is ever filled in. The call is shielded, so a failure in disposal does
                 // not escape Dispose.
-                VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields((object)__cache_JQwV537vIY8MWBMgFQQlof);
+                VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(__cache_JQwV537vIY8MWBMgFQQlof);
             }
         }
         
@@ -306,9 +306,9 @@ namespace _VL_Addons_Collections_.Collections.Spread
                     float val_sim;
                     // Each value is computed as index * step + start rather than by adding the
                     // step repeatedly, so rounding error does not build up along the list.
-                    // Example: start 1, step 0.5, count 4 gives 1, 1.5, 2, 2.5. The index is cast
-                    // to float, so indices above 2^24 are no longer exact.
-                    _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(((float)(index)), Step_Size_In, out val_sim);
+                    // Example: start 1, step 0.5, count 4 gives 1, 1.5, 2, 2.5. The index is
+                    // converted to float, so indices above 2^24 are no longer exact.
+                    _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(index, Step_Size_In, out val_sim);
                     float value;
                     _CoreLibBasics_.Primitive.Float32._Operations_.OperatorPlus(val_sim, Start_In, out value);
                     VL.Lib.Collections.SpreadBuilder<float> self_added;
@@ -433,7 +433,7 @@ namespace _VL_Addons_Collections_.Collections.Spread
             finally
             {
                 // Only the cache is passed for disposal. The Builder field is not passed.
-                VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields((object)__cache_VDIQOCushMgPGzwL7YW0YE);
+                VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(__cache_VDIQOCushMgPGzwL7YW0YE);
             }
         }
         

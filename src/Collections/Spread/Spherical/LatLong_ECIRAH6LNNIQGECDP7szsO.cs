@@ -11,7 +11,7 @@ namespace _VL_Addons_Collections_.Collections.Spread.Spherical
     [System.Serializable]
     [VL.Core.CompilerServices.Smell(((VL.Core.SymbolSmell)(8)))]
     [VL.AppServices.CompilerServices.ElementAttribute(Name = "LatLong", TracingId = 44875u, DocumentId = "CCFyjGPWumXQRaLgGRwCdV", PersistentId = "ECIRAH6LNNIQGECDP7szsO")]
-    [VL.Core.CompilerServices.Name(((string)("LatLong")))]
+    [VL.Core.CompilerServices.Name("LatLong")]
     public sealed class LatLong_ECIRAH6LNNIQGECDP7szsO : VL.Core.PatchedObject<LatLong_ECIRAH6LNNIQGECDP7szsO>, System.IDisposable
     {
         /// <summary>
@@ -122,7 +122,7 @@ namespace _VL_Addons_Collections_.Collections.Spread.Spherical
 
         [CreateNew()]
         [VL.Core.CompilerServices.Smell(((VL.Core.SymbolSmell)(8)))]
-        [VL.Core.CompilerServices.ShowCategory(((bool)(true)))]
+        [VL.Core.CompilerServices.ShowCategory(true)]
         [VL.AppServices.CompilerServices.ElementAttribute(Name = "Create", DocumentId = "CCFyjGPWumXQRaLgGRwCdV", PersistentId = "GcUtfJq3P1xMeAlVzV6R7N")]
         public static global::_VL_Addons_Collections_.Collections.Spread.Spherical.LatLong_ECIRAH6LNNIQGECDP7szsO Create(VL.Core.NodeContext Node_Context)
         {
@@ -135,7 +135,7 @@ namespace _VL_Addons_Collections_.Collections.Spread.Spherical
 
         [CreateDefault()]
         [VL.Core.CompilerServices.Smell(((VL.Core.SymbolSmell)(8)))]
-        [VL.Core.CompilerServices.ShowCategory(((bool)(true)))]
+        [VL.Core.CompilerServices.ShowCategory(true)]
         [VL.AppServices.CompilerServices.ElementAttribute(Name = "CreateDefault")]
         public static global::_VL_Addons_Collections_.Collections.Spread.Spherical.LatLong_ECIRAH6LNNIQGECDP7szsO CreateDefault()
         {
@@ -157,7 +157,7 @@ namespace _VL_Addons_Collections_.Collections.Spread.Spherical
         }
 
         [VL.Core.CompilerServices.Smell(((VL.Core.SymbolSmell)(8)))]
-        [VL.Core.CompilerServices.ShowCategory(((bool)(true)))]
+        [VL.Core.CompilerServices.ShowCategory(true)]
         [VL.AppServices.CompilerServices.ElementAttribute(Name = "Update", DocumentId = "CCFyjGPWumXQRaLgGRwCdV", PersistentId = "LulB5BrsMM9OZnjXrqGGyH")]
         public global::_VL_Addons_Collections_.Collections.Spread.Spherical.LatLong_ECIRAH6LNNIQGECDP7szsO Update([VL.AppServices.CompilerServices.SerializedDefaultValueAttribute("0.5", false)] float Radius_In, global::Stride.Core.Mathematics.Vector3 Center_In, [VL.AppServices.CompilerServices.SerializedDefaultValueAttribute("8", false)] int Resolution_X_In, [VL.AppServices.CompilerServices.SerializedDefaultValueAttribute("8", false)] int Resolution_Y_In, [VL.AppServices.CompilerServices.SerializedDefaultValueAttribute("1", false)] float Cycles_X_In, [VL.AppServices.CompilerServices.SerializedDefaultValueAttribute("1", false)] float Cycles_Y_In, [VL.AppServices.CompilerServices.SerializedDefaultValueAttribute("True", false)] bool Distinct_On_Poles_In, out global::VL.Lib.Collections.Spread<global::Stride.Core.Mathematics.Vector3> Output_Out)
         {

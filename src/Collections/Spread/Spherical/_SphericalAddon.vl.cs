@@ -147,7 +147,7 @@ namespace _VL_Addons_Collections_.Collections.Spread.Spherical
                         // is not a rational fraction of a turn, neighbouring points never line up
                         // in columns. Index 3 gives theta of about 11.65 rad, and cos and sin wrap
                         // it themselves.
-                        _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply((float)index, phi, out var theta);
+                        _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(index, phi, out var theta);
                         // The ratio runs from 0 at the first index to 1 at the last, because it
                         // divides by Count - 1 rather than Count. With Count 5, index 2 gives 2 /
                         // 4 = 0.5.
