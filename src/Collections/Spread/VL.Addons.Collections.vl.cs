@@ -23,8 +23,8 @@ namespace _VL_Addons_Collections_.Collections.Spread
         public static Zip_Ijf8rjOWmhePFFA8RVRmBl<T> Create(VL.Core.NodeContext Node_Context)
         {
             Node_Context = Node_Context.WithDefinitionId("CCFyjGPWumXQRaLgGRwCdV", "Ijf8rjOWmhePFFA8RVRmBl");
-            var on = new Zip_Ijf8rjOWmhePFFA8RVRmBl<T>(Node_Context, VL.Core.PatchedObject.NewIdentity());
-            return on.__Create__(Node_Context);
+            var instance = new Zip_Ijf8rjOWmhePFFA8RVRmBl<T>(Node_Context, VL.Core.PatchedObject.NewIdentity());
+            return instance.__Create__(Node_Context);
         }
         
         [VL.Core.CompilerServices.CreateDefaultAttribute()]
@@ -235,8 +235,8 @@ namespace _VL_Addons_Collections_.Collections.Spread
         public static Steps_CoWhFzeVRmyPWiTwYhkEg1 Create(VL.Core.NodeContext Node_Context)
         {
             Node_Context = Node_Context.WithDefinitionId("CCFyjGPWumXQRaLgGRwCdV", "CoWhFzeVRmyPWiTwYhkEg1");
-            var on = new Steps_CoWhFzeVRmyPWiTwYhkEg1(Node_Context, VL.Core.PatchedObject.NewIdentity());
-            return on.__Create__(Node_Context);
+            var instance = new Steps_CoWhFzeVRmyPWiTwYhkEg1(Node_Context, VL.Core.PatchedObject.NewIdentity());
+            return instance.__Create__(Node_Context);
         }
         
         [VL.Core.CompilerServices.CreateDefaultAttribute()]
@@ -247,7 +247,7 @@ namespace _VL_Addons_Collections_.Collections.Spread
         {
             // This is the same re-entrancy guard as in Zip, keyed on this type's own thread-static
             // field.
-            if (((Steps_CoWhFzeVRmyPWiTwYhkEg1.__instanceBeingConstructed__ is null ) == false))
+            if (__instanceBeingConstructed__ is not null)
             {
                 return VL.AppServices.CompilationHelper.ReportRecursive<Steps_CoWhFzeVRmyPWiTwYhkEg1>(__instanceBeingConstructed__);
             }
@@ -296,21 +296,21 @@ namespace _VL_Addons_Collections_.Collections.Spread
                 // be cleared first, or values from the previous run would stay in front of the new
                 // ones.
                 _VL_Collections_.Collections.Builder.SpreadBuilder._Operations_.Clear(builder, out builder_r);
-                VL.Lib.Collections.Spread<int> _set;
+                VL.Lib.Collections.Spread<int> indices;
                 // The index range runs from 0 up to Count_In, one entry per output value. A count
                 // of 0 gives an empty range and so an empty output.
-                _VL_Collections_.Collections.Spread._Operations_.CreateISpread(0, Count_In, out _set);
+                _VL_Collections_.Collections.Spread._Operations_.CreateISpread(0, Count_In, out indices);
                 VL.Lib.Collections.SpreadBuilder<float> self = builder_r;
-                foreach (int index in VL.Core.CompilerServices.CollectionExtensions.AsSpan(_set))
+                foreach (int index in VL.Core.CompilerServices.CollectionExtensions.AsSpan(indices))
                 {
-                    float val_sim;
+                    float offset;
                     // Each value is computed as index * step + start rather than by adding the
                     // step repeatedly, so rounding error does not build up along the list.
                     // Example: start 1, step 0.5, count 4 gives 1, 1.5, 2, 2.5. The index is
                     // converted to float, so indices above 2^24 are no longer exact.
-                    _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(index, Step_Size_In, out val_sim);
+                    _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(index, Step_Size_In, out offset);
                     float value;
-                    _CoreLibBasics_.Primitive.Float32._Operations_.OperatorPlus(val_sim, Start_In, out value);
+                    _CoreLibBasics_.Primitive.Float32._Operations_.OperatorPlus(offset, Start_In, out value);
                     VL.Lib.Collections.SpreadBuilder<float> self_added;
                     _VL_Collections_.Collections.Builder.SpreadBuilder._Operations_.Add(self, value, out self_added);
                     self = self_added;

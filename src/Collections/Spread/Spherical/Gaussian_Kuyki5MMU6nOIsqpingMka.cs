@@ -64,22 +64,22 @@ namespace _VL_Addons_Collections_.Collections.Spread.Spherical
         {
             var @__node__ = @__GetContext__();
             var @__builder__ = @Builder;
-            var @__newstate__ = @__cache_U4rAUKayH3MPBvR9sn7kUX;
+            var @__cache__ = @__cache_U4rAUKayH3MPBvR9sn7kUX;
             // The first call has no cache yet. It starts from a cache whose output is an empty
             // default spread, so Output is never null even before the first generation.
-            if (@__newstate__ is null)
-              @__newstate__ = new global::VL.AppServices.CompilerServices.Intrinsics.CacheManager<(int Seed, int Count, float Radius, global::Stride.Core.Mathematics.Vector3 Center), global::System.ValueTuple<global::VL.Lib.Collections.Spread<global::Stride.Core.Mathematics.Vector3>>>(global::System.ValueTuple.Create(global::_VL_Collections_.Collections.Spread._Operations_.CreateDefault<global::Stride.Core.Mathematics.Vector3>()));
+            if (@__cache__ is null)
+              @__cache__ = new global::VL.AppServices.CompilerServices.Intrinsics.CacheManager<(int Seed, int Count, float Radius, global::Stride.Core.Mathematics.Vector3 Center), global::System.ValueTuple<global::VL.Lib.Collections.Spread<global::Stride.Core.Mathematics.Vector3>>>(global::System.ValueTuple.Create(global::_VL_Collections_.Collections.Spread._Operations_.CreateDefault<global::Stride.Core.Mathematics.Vector3>()));
             (int Seed, int Count, float Radius, global::Stride.Core.Mathematics.Vector3 Center) @__inputs__ = (@Seed_In, @Count_In, @Radius_In, @Center_In);
-            var @__outputs__ = @__newstate__.Outputs;
+            var @__outputs__ = @__cache__.Outputs;
             // The cache compares Seed, Count, Radius and Center with the last call's values. It
             // regenerates only when one of them differs, so the same seed and count give the same
             // cloud frame after frame without redrawing.
-            var @__change__ = @__newstate__.InputsChanged(@__inputs__);
+            var @__change__ = @__cache__.InputsChanged(@__inputs__);
             if (@__change__)
             {
               // The generator instance lives in the cache's state, so it survives between frames.
               // It is created only the first time no state can be restored.
-              var @__state__ = global::VL.AppServices.CompilationHelper.Restore<__GZ8AQJTG3KnMdLMQAacwjm>(@__newstate__.State, @__node__);
+              var @__state__ = global::VL.AppServices.CompilationHelper.Restore<__GZ8AQJTG3KnMdLMQAacwjm>(@__cache__.State, @__node__);
               if (@__state__ is null)
               {
                 @__state__ = new __GZ8AQJTG3KnMdLMQAacwjm();
@@ -90,7 +90,7 @@ namespace _VL_Addons_Collections_.Collections.Spread.Spherical
               // SpreadBuilder Clear
               global::_VL_Collections_.Collections.Builder.SpreadBuilder._Operations_.@Clear<global::Stride.Core.Mathematics.Vector3>(@__builder__, out var @_p_5Ptsq80ySFnMZ9VCqoKH2Ou);
               // Update GaussianSpread (3d)
-              var @accumulatorLHS = @__state__.@__p_MafQqZQAXrbMzovG6p83QN;
+              var @gaussianSpread = @__state__.@__p_MafQqZQAXrbMzovG6p83QN;
               // Center and Width passed to the generator are fixed static values, not the node's
               // inputs. The node's Center and Radius are applied later, per point. This is why the
               // generator's own centre does not move the sphere.
@@ -98,7 +98,7 @@ namespace _VL_Addons_Collections_.Collections.Spread.Spherical
               // Width is read from the serialized string "1" when the class loads. It is shared by
               // every instance of this node.
               var @width = @__v_N2q04WF1VATNhe2iUp6zse;
-              var @gaussian = @accumulatorLHS.Update(@center, @width, @Seed_In, @Count_In, out var @points);
+              var @gaussian = @gaussianSpread.Update(@center, @width, @Seed_In, @Count_In, out var @points);
               // For IReadOnlyList (Spread) : SpreadBuilder
               var @accumulator = @_p_5Ptsq80ySFnMZ9VCqoKH2Ou;
               // Each Gaussian sample keeps its direction but loses its length. Dividing by its own
@@ -142,13 +142,13 @@ namespace _VL_Addons_Collections_.Collections.Spread.Spherical
               @__outputs__ = global::System.ValueTuple.Create(@_v_RZ5eU36OY1eN8cxFohfmmr);
               // Storing the new state and outputs together lets an unchanged later call return
               // these outputs without running the loop.
-              @__newstate__ = @__newstate__.Update(@__inputs__, @__node__.IsImmutable, false, @__state__, @__outputs__);
+              @__cache__ = @__cache__.Update(@__inputs__, @__node__.IsImmutable, false, @__state__, @__outputs__);
             }
             else
             {
               // On an unchanged call the cache is still told about the inputs, but the stored
               // outputs from the last change are returned as they are.
-              @__newstate__.Update(@__inputs__, @__node__.IsImmutable, false);
+              @__cache__.Update(@__inputs__, @__node__.IsImmutable, false);
             }
             @Output_Out = @__outputs__.Item1;
             var @__patch__ = this;
@@ -156,12 +156,12 @@ namespace _VL_Addons_Collections_.Collections.Spread.Spherical
             // must use the returned instance. Otherwise the field is updated on this instance.
             if (@__node__.IsImmutable)
             {
-              if (!System.Collections.Generic.EqualityComparer<global::VL.AppServices.CompilerServices.Intrinsics.CacheManager<(int Seed, int Count, float Radius, global::Stride.Core.Mathematics.Vector3 Center), global::System.ValueTuple<global::VL.Lib.Collections.Spread<global::Stride.Core.Mathematics.Vector3>>>>.Default.Equals(@__newstate__, @__cache_U4rAUKayH3MPBvR9sn7kUX))
-                @__patch__ = new @Gaussian_Kuyki5MMU6nOIsqpingMka(this){__cache_U4rAUKayH3MPBvR9sn7kUX = @__newstate__};
+              if (!System.Collections.Generic.EqualityComparer<global::VL.AppServices.CompilerServices.Intrinsics.CacheManager<(int Seed, int Count, float Radius, global::Stride.Core.Mathematics.Vector3 Center), global::System.ValueTuple<global::VL.Lib.Collections.Spread<global::Stride.Core.Mathematics.Vector3>>>>.Default.Equals(@__cache__, @__cache_U4rAUKayH3MPBvR9sn7kUX))
+                @__patch__ = new @Gaussian_Kuyki5MMU6nOIsqpingMka(this){__cache_U4rAUKayH3MPBvR9sn7kUX = @__cache__};
             }
             else
             {
-              @__cache_U4rAUKayH3MPBvR9sn7kUX = @__newstate__;
+              @__cache_U4rAUKayH3MPBvR9sn7kUX = @__cache__;
             }
             return @__patch__;
         }

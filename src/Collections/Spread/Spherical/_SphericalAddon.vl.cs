@@ -65,7 +65,7 @@ namespace _VL_Addons_Collections_.Collections.Spread.Spherical
             {
                 // The marker is cleared in finally so that a throwing constructor does not block
                 // every later default creation on this thread.
-                __instanceBeingConstructed__ = null!;
+                __instanceBeingConstructed__ = null;
             }
         }
         
