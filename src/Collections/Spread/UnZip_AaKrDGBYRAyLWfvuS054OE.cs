@@ -115,8 +115,8 @@ namespace _VL_Addons_Collections_.Collections.Spread
                     // solution confirmed, so editing the count reshapes the node in the live
                     // session.
                     _PublicAPI_.VL.ISolution._Operations_.ModifyPinGroup(currentSolution, __LUID_41, "MyOutputGroup", false, out var pinGroupBuilder);
-				    var VL_IOBox_0x28Enum_0x29_526_Output_Group_41 = global::VL.Core.Utils.CollectionBuilders.GetBuilder<string>(cacheState.__cp_CcEmKPYYxyONl7w0S4IMxk, 16);
-				    var _VL_IOBox_0x28Color_0x29_Output_Group_41 = global::VL.Core.Utils.CollectionBuilders.GetBuilder<global::VL.Lib.Collections.SpreadBuilder<T>>(cacheState.__cp_RaZBCUT76fILAzJ5vn9xhg, 16);
+				    var namesBuilder = global::VL.Core.Utils.CollectionBuilders.GetBuilder<string>(cacheState.__cp_CcEmKPYYxyONl7w0S4IMxk, 16);
+				    var groupBuilder = global::VL.Core.Utils.CollectionBuilders.GetBuilder<global::VL.Lib.Collections.SpreadBuilder<T>>(cacheState.__cp_RaZBCUT76fILAzJ5vn9xhg, 16);
 				    try
 				    {
 				    // A count of zero or less runs no iterations. That leaves no names and no
@@ -149,9 +149,9 @@ namespace _VL_Addons_Collections_.Collections.Spread
 				        // pin group, so the pins in the editing session always mirror the
 				        // dictionary keys.
 				        pinGroupBuilder.Add(Switch_0x28Boolean_0x2c_0x20T_0x29_346_Output_Output, CreateDefault_0x28Group_0x29_334_Output_Default);
-				        var VL_IOBox_0x28Enum_0x29_526_Output_Output = _VL_Collections_.Collections.Builder.SpreadBuilder._Operations_.CreateDefault<T>();
-				        VL_IOBox_0x28Enum_0x29_526_Output_Group_41.Add(Switch_0x28Boolean_0x2c_0x20T_0x29_346_Output_Output);
-				        _VL_IOBox_0x28Color_0x29_Output_Group_41.Add(VL_IOBox_0x28Enum_0x29_526_Output_Output);
+				        var outputBuilder = _VL_Collections_.Collections.Builder.SpreadBuilder._Operations_.CreateDefault<T>();
+				        namesBuilder.Add(Switch_0x28Boolean_0x2c_0x20T_0x29_346_Output_Output);
+				        groupBuilder.Add(outputBuilder);
 				    };
 				    }
 				    }
@@ -159,8 +159,8 @@ namespace _VL_Addons_Collections_.Collections.Spread
 				    {
 				    // The builders are committed in finally so both spreads are always assigned,
 				    // even when the loop throws, and names and builders stay the same length.
-				    GenerateSpread_Output = VL_IOBox_0x28Enum_0x29_526_Output_Group_41.Commit();
-				    Group_Output_Group_41 = _VL_IOBox_0x28Color_0x29_Output_Group_41.Commit();
+				    GenerateSpread_Output = namesBuilder.Commit();
+				    Group_Output_Group_41 = groupBuilder.Commit();
 				    }
 				    _PublicAPI_.VL.PinGroupBuilder._Operations_.Commit(pinGroupBuilder, out var solution, out var pinGroup);
 				    _PublicAPI_.VL.ISolution._Operations_.Confirm(solution, __v_Omb4gvCQRV0OIw6RjOQ7YL, out var confirmedSolution);
@@ -236,14 +236,14 @@ namespace _VL_Addons_Collections_.Collections.Spread
 				        var i_local_52 = (iterationNumber);
 				        
 				        var Try_0x28_0x3c_0x29_implicit_start_default_127 = 0;
-				        var MOD_0x28Int32_0x2c_0x20Int32_0x29_289 = VL.Core.AppHost.Current;
+				        var appHost = VL.Core.AppHost.Current;
 				        // The modulus runs inside Try because Count_41 can be zero when
 				        // Output_Count_In is zero or negative; Try then yields the default 0
 				        // instead of throwing a divide by zero. The call is wrapped so the app
 				        // host is current inside the delegate.
 				        _VL_CoreLib_Experimental_.Control._Operations_.Try_Stateless<int>(() =>
 				        {
-				            using (MOD_0x28Int32_0x2c_0x20Int32_0x29_289.MakeCurrentIfNone())
+				            using (appHost.MakeCurrentIfNone())
 				            {
 				                // Deals items round robin by position. With three outputs, items
 				                // at positions 0, 1, 2, 3, 4 land in lists 0, 1, 2, 0, 1.
