@@ -82,7 +82,7 @@ namespace _VL_Addons_Collections_.Collections.Spread
             var __LUID_41 = NodeId;
             var __state_41 = Outputs;
             var recomputePin0 = 0;
-            var skipDispose = false;
+            var disposeOutputs = false;
             var VL_StdLib_Control_0x23_stateless_0x20_Try_0x28_0x3c_0x29_0x24000_S_14_0x40 = __cache_BIoVHJZ8lH1NA2X3qAjKS7;
             if (VL_StdLib_Control_0x23_stateless_0x20_Try_0x28_0x3c_0x29_0x24000_S_14_0x40 == null)
                 VL_StdLib_Control_0x23_stateless_0x20_Try_0x28_0x3c_0x29_0x24000_S_14_0x40 = new VL.AppServices.CompilerServices.Intrinsics.CacheManager<ValueTuple<int>, ValueTuple<VL.Lib.Collections.Spread<string>, VL.Lib.Collections.Spread<VL.Lib.Collections.SpreadBuilder<T>>>>(new(global::_VL_Collections_.Collections.Spread._Operations_.CreateDefault<string>(), global::_VL_Collections_.Collections.Spread._Operations_.CreateDefault<VL.Lib.Collections.SpreadBuilder<T>>()));
@@ -96,7 +96,7 @@ namespace _VL_Addons_Collections_.Collections.Spread
             if (recomputePin0 != 0 || VL_StdLib_Control_0x23_stateless_0x20_Try_0x28_0x3c_0x29_0x24000_S_14_0x40.InputsChanged(valueTuple_11))
             {
                 // Dispose existing values
-                if (skipDispose)
+                if (disposeOutputs)
                     VL_StdLib_Control_0x23_stateless_0x20_Try_0x28_0x3c_0x29_0x24000_S_14_0x40.DisposeOutputs();
                 // Restore state
                 var cacheState = VL.AppServices.CompilationHelper.Restore<__C8tP4oh5rHcMbERaTVXHIo>(VL_StdLib_Control_0x23_stateless_0x20_Try_0x28_0x3c_0x29_0x24000_S_14_0x40.State, context);
@@ -187,11 +187,11 @@ namespace _VL_Addons_Collections_.Collections.Spread
                     // Hook up the new values
                     valueTuple_12 = new(GenerateSpread_Output,Group_Output_Group_41);
                 }
-                VL_StdLib_Control_0x23_stateless_0x20_Try_0x28_0x3c_0x29_0x24000_S_14_0x40 = VL_StdLib_Control_0x23_stateless_0x20_Try_0x28_0x3c_0x29_0x24000_S_14_0x40.Update(valueTuple_11, context.IsImmutable, skipDispose, cacheState, valueTuple_12);
+                VL_StdLib_Control_0x23_stateless_0x20_Try_0x28_0x3c_0x29_0x24000_S_14_0x40 = VL_StdLib_Control_0x23_stateless_0x20_Try_0x28_0x3c_0x29_0x24000_S_14_0x40.Update(valueTuple_11, context.IsImmutable, disposeOutputs, cacheState, valueTuple_12);
             } // end if block
             else
             {
-                VL_StdLib_Control_0x23_stateless_0x20_Try_0x28_0x3c_0x29_0x24000_S_14_0x40.Update(valueTuple_11, context.IsImmutable, skipDispose);
+                VL_StdLib_Control_0x23_stateless_0x20_Try_0x28_0x3c_0x29_0x24000_S_14_0x40.Update(valueTuple_11, context.IsImmutable, disposeOutputs);
             }
             var VL_StdLib_Control_0x23_stateless_0x20_Try_0x28_0x3c_0x29_0x24000_S_14_0x40_0x5b_M_0x5d_253_Output = valueTuple_12;
             GenerateSpread_Output = VL_StdLib_Control_0x23_stateless_0x20_Try_0x28_0x3c_0x29_0x24000_S_14_0x40_0x5b_M_0x5d_253_Output.Item1;
@@ -210,7 +210,7 @@ namespace _VL_Addons_Collections_.Collections.Spread
             if (recomputePin1 || VL_StdLib_ManagedDispose_Spread_0x28_String_0x2c_Generic_0x29_247_S_17_0x40.InputsChanged(valueTuple_8))
             {
                 // Dispose existing values
-                if (skipDispose)
+                if (disposeOutputs)
                     VL_StdLib_ManagedDispose_Spread_0x28_String_0x2c_Generic_0x29_247_S_17_0x40.DisposeOutputs();
                 // Restore state
                 var cacheState = VL.AppServices.CompilationHelper.Restore<__HGaloOumB1EN4ph95KOJht>(VL_StdLib_ManagedDispose_Spread_0x28_String_0x2c_Generic_0x29_247_S_17_0x40.State, context);
@@ -306,11 +306,11 @@ namespace _VL_Addons_Collections_.Collections.Spread
                     // Hook up the new values
                     valueTuple_9 = new(ToImmutable_0x28Dictionary_0x29_253_Output_Dictionary_1);
                 }
-                VL_StdLib_ManagedDispose_Spread_0x28_String_0x2c_Generic_0x29_247_S_17_0x40 = VL_StdLib_ManagedDispose_Spread_0x28_String_0x2c_Generic_0x29_247_S_17_0x40.Update(valueTuple_8, context.IsImmutable, skipDispose, cacheState, valueTuple_9);
+                VL_StdLib_ManagedDispose_Spread_0x28_String_0x2c_Generic_0x29_247_S_17_0x40 = VL_StdLib_ManagedDispose_Spread_0x28_String_0x2c_Generic_0x29_247_S_17_0x40.Update(valueTuple_8, context.IsImmutable, disposeOutputs, cacheState, valueTuple_9);
             } // end if block
             else
             {
-                VL_StdLib_ManagedDispose_Spread_0x28_String_0x2c_Generic_0x29_247_S_17_0x40.Update(valueTuple_8, context.IsImmutable, skipDispose);
+                VL_StdLib_ManagedDispose_Spread_0x28_String_0x2c_Generic_0x29_247_S_17_0x40.Update(valueTuple_8, context.IsImmutable, disposeOutputs);
             }
             var VL_StdLib_ManagedDispose_Spread_0x28_String_0x2c_Generic_0x29_247_S_17_0x40_0x5b_M_0x5d_253_Output = valueTuple_9;
             ToImmutable_0x28Dictionary_0x29_253_Output_Dictionary = VL_StdLib_ManagedDispose_Spread_0x28_String_0x2c_Generic_0x29_247_S_17_0x40_0x5b_M_0x5d_253_Output.Item1;
